@@ -21,6 +21,21 @@ public class ParentsSettings : MonoBehaviour
         calc_Canvas.gameObject.GetComponent<CodDostupa>().Init();
     }
 
+    // A link button passes its address; the gate opens it once the sum is answered.
+    public void OpenMarketing(string _url)
+    {
+        urlState = UrlState.Marketing;
+        marketingurl = _url;
+        ShowParentControl();
+    }
+
+    public void OpenRateUs(string _url)
+    {
+        urlState = UrlState.RateUs;
+        marketingurl = _url;
+        ShowParentControl();
+    }
+
     // Update is called once per frame
     void Update () 
     {

@@ -1,0 +1,38 @@
+// Stand-in for the Facebook SDK (Facebook.Unity, Facebook.MiniJSON). Nothing in the project
+// initialises it, so IsInitialized stays false unless a test sets it.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Facebook.Unity
+{
+    public static class FB
+    {
+        public static bool IsInitialized { get; set; }
+
+        public static void LogAppEvent(string logEvent, float? valueToSum = null, Dictionary<string, object> parameters = null) =>
+            Console.WriteLine($"FB: {logEvent} {{{string.Join(", ", (parameters ?? new Dictionary<string, object>()).Select(p => p.Key + "=" + p.Value))}}}");
+    }
+
+    public class LoginResult
+    {
+        public const string PermissionsKey = "permissions";
+        public const string ExpirationTimestampKey = "expiration_timestamp";
+        public const string AccessTokenKey = "access_token";
+        public const string UserIdKey = "user_id";
+    }
+
+    public static class Utilities
+    {
+        public static long TotalSeconds(DateTime dateTime) =>
+            (long)(dateTime.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
+    }
+}
+
+namespace Facebook.MiniJSON
+{
+    public static class Json
+    {
+        public static string Serialize(object obj) => System.Text.Json.JsonSerializer.Serialize(obj);
+    }
+}
