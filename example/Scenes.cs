@@ -16,6 +16,7 @@ public static partial class Scenes
         switch (scene.name)
         {
             case "MainMenu": Menu(); break;
+            case "Loto": Loto(); break;
         }
     }
 
@@ -70,8 +71,25 @@ public static partial class Scenes
         return c;
     }
 
-    // Screen-space UI: a canvas at the origin, so its children's positions are screen pixels.
-    static Transform Canvas() => UI("Canvas", null, 0, 0, typeof(Canvas)).transform;
+    // A canvas at the origin; without a camera its children's positions are screen pixels.
+    static Transform Canvas(Camera camera = null)
+    {
+        GameObject g = UI("Canvas", null, 0, 0, typeof(Canvas));
+        g.GetComponent<Canvas>().worldCamera = camera;
+        return g.transform;
+    }
+
+    // A panel of buttons, each calling choose with its index; choosing hides the panel.
+    static GameObject Choices(string name, Transform parent, float x, float y, int count, Action<int> choose)
+    {
+        GameObject panel = UI(name, parent, x, y);
+        for (int i = 0; i < count; i++)
+        {
+            int id = i;
+            Press(name + i, panel.transform, 120 * i, 0, () => { choose(id); panel.SetActive(false); });
+        }
+        return panel;
+    }
 
     // The players' header and the win panel, the same in every game scene.
     static WinPanelUI Common(Transform canvas)

@@ -58,8 +58,14 @@ namespace UnityEngine
 
         public static void PressGui(string label) => World.guiPress = label;
 
-        public static Vector2 ScreenPoint(GameObject g) =>
-            g.transform is RectTransform || Camera.main is null ? (Vector2)g.transform.position : (Vector2)Camera.main.WorldToScreenPoint(g.transform.position);
+        // Under a canvas, through its camera (none: overlay, world units are pixels); else through the main camera.
+        public static Vector2 ScreenPoint(GameObject g)
+        {
+            Canvas canvas = null;
+            for (Transform t = g.transform; t != null; t = t.parent) canvas = t.GetComponent<Canvas>() ?? canvas;
+            Camera camera = canvas ? canvas.worldCamera : Camera.main;
+            return camera ? camera.WorldToScreenPoint(g.transform.position) : g.transform.position;
+        }
 
         public static void Tap(GameObject g)
         {

@@ -62,7 +62,10 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine
 {
-    public class Canvas : Behaviour { }
+    public class Canvas : Behaviour
+    {
+        public Camera worldCamera;
+    }
 
     public class CanvasGroup : Behaviour
     {
