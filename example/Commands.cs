@@ -34,7 +34,7 @@ public static class Commands
                 case "drag":
                     GameObject from = Need(w[1]);
                     if (w.Length > 3) Engine.Drag(from, null, new Vector2(Number(w[2]), Number(w[3])));
-                    else Engine.Drag(from, () => Need(w[2]), Vector2.zero);
+                    else Engine.Drag(from, () => Find(w[2]) ?? Say("unknown path: " + w[2]), Vector2.zero);
                     break;
                 case "type":
                     InputField field = Need(w[1]).GetComponent<InputField>() ?? throw new Exception("no input field: " + w[1]);
@@ -60,6 +60,12 @@ public static class Commands
     }
 
     static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+    static GameObject Say(string error)
+    {
+        Console.WriteLine("error: " + error);
+        return null;
+    }
 
     static GameObject Need(string path) => Find(path) ?? throw new Exception("unknown path: " + path);
 

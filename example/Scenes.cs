@@ -17,6 +17,7 @@ public static partial class Scenes
         {
             case "MainMenu": Menu(); break;
             case "Loto": Loto(); break;
+            case "Domino": Domino(); break;
         }
     }
 
