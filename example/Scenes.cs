@@ -18,6 +18,7 @@ public static partial class Scenes
             case "MainMenu": Menu(); break;
             case "Loto": Loto(); break;
             case "Domino": Domino(); break;
+            case "Field": Board(); break;
         }
     }
 

@@ -9,7 +9,7 @@ public class TextPanel : MonoBehaviour
     
     public void UpdateInfo (int id)
     {
-        transform.parent.gameObject.SetActive(true);
+        gameObject.SetActive(true);
         textInfo.text = infoTexts[id];
     }
 }
