@@ -19,6 +19,7 @@ public static partial class Scenes
             case "Loto": Loto(); break;
             case "Domino": Domino(); break;
             case "Field": Board(); break;
+            case "Painter": Painting(); break;
         }
     }
 
