@@ -20,6 +20,7 @@ public static partial class Scenes
             case "Domino": Domino(); break;
             case "Field": Board(); break;
             case "Painter": Painting(); break;
+            case "Virus": Capture(); break;
         }
     }
 
@@ -35,9 +36,9 @@ public static partial class Scenes
     static GameObject UI(string name, Transform parent, float x, float y, params Type[] types) =>
         Obj(name, parent, x, y, types.Prepend(typeof(RectTransform)).ToArray());
 
-    static Text Label(string name, Transform parent, float x, float y, string text)
+    static Text Label(string name, Transform parent, float x, float y, string text, params Type[] types)
     {
-        Text t = UI(name, parent, x, y, typeof(Text)).GetComponent<Text>();
+        Text t = UI(name, parent, x, y, types.Prepend(typeof(Text)).ToArray()).GetComponent<Text>();
         t.text = text;
         return t;
     }
