@@ -20,6 +20,7 @@ public static partial class Scenes
             case "Domino": Domino(); break;
             case "Field": Board(); break;
             case "Painter": Painting(); break;
+            case "Arkanoid": Hockey(); break;
             case "Virus": Capture(); break;
         }
     }
