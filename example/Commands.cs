@@ -53,7 +53,7 @@ public static class Commands
                 default: Console.WriteLine("unknown command: " + w[0]); break;
             }
         }
-        catch (Exception e) when (!(e is OutOfMemoryException))
+        catch (Exception e)
         {
             Console.WriteLine("error: " + e.Message);
         }
