@@ -63,6 +63,22 @@ public class ArkanoidTests : Play
         Assert.Contains("\"Мишка\"", Show("WinPanel/Winner"));
     }
 
+    [Fact]
+    public void BonusesFadeInAndOutInTurn()
+    {
+        BonusController bc = Object.FindObjectOfType<BonusController>();
+        int shown = -1;
+        for (int i = 0; i < 100 && shown < 0; i++)
+        {
+            Run("wait 0.1");
+            shown = bc.bonusObjects.FindIndex(b => b.activeSelf);
+        }
+        Run("wait 1.1");
+        Assert.True(bc.bonusObjects[shown].GetComponent<Collider2D>().enabled);
+        for (int i = 0; i < 100 && bc.bonusObjects[shown].activeSelf; i++) Run("wait 0.1");
+        Assert.False(bc.bonusObjects[shown].activeSelf);
+    }
+
     [Theory]
     [InlineData(BonusType.BigBat, "bigbita", "bita")]
     [InlineData(BonusType.ShortBat, "bita", "shortbita")]
