@@ -119,7 +119,6 @@ public static class Commands
             case CanvasGroup x: return (x.alpha != 1 ? $" alpha={F(x.alpha)}" : "") + (x.blocksRaycasts ? "" : " no-raycasts") + (x.interactable ? "" : " locked");
             case Canvas x: return x.enabled ? "" : " canvas(off)";
             case Rigidbody2D x: return $" velocity=({F(x.velocity.x)}, {F(x.velocity.y)}){(x.isKinematic ? " kinematic" : "")}";
-            case MonoBehaviour x: return off == "" ? "" : $" {x.GetType().Name}{off}";
             case Behaviour x: return off == "" ? "" : $" {x.GetType().Name}{off}";
             default: return "";
         }

@@ -54,7 +54,7 @@ namespace UnityEngine
         internal static readonly HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
 
         static IEnumerable<Collider2D> Colliders => World.objects.Where(g => g.activeInHierarchy && !g.isAsset)
-            .SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
+            .SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled);
 
         public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask) =>
             Colliders.FirstOrDefault(c => (layerMask & 1 << c.gameObject.layer) != 0 && Push(c, point, radius, out _) >= 0);
