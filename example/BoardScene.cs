@@ -26,7 +26,7 @@ public static partial class Scenes
         field.colorSprites = new[] { Art("red"), Art("yellow"), Art("green") };
         field.cellColors = new[] { new Color(1, 0, 0), new Color(1, 1, 0), new Color(0, 1, 0) };
         field.numbers = Enumerable.Range(0, 4).Select(i => Art("number" + i)).ToArray();
-        field.fishki = new[] { Obj("Token0", null, -10, -250, typeof(SpriteRenderer)), Obj("Token1", null, 10, -250, typeof(SpriteRenderer)) };
+        field.fishki = new[] { Obj("Token0", null, -350, -250, typeof(SpriteRenderer)), Obj("Token1", null, -370, -250, typeof(SpriteRenderer)) };
         field.playerNames = new string[2];
 
         GameObject panel = UI("RotatorPanel", canvas, 512, 384);
@@ -37,7 +37,7 @@ public static partial class Scenes
         rotator.namePlayer = Label("Name", panel.transform, 0, 200, "");
         rotator.imageAvatar = Picture("Avatar", panel.transform, -200, 200, null);
         rotator.textInfo = Label("Info", panel.transform, 0, -200, "");
-        Press("Move", panel.transform, 200, -150, () => { field.DoMove(); panel.SetActive(false); });
+        Press("Move", rotator.cell.transform, 200, 0, () => { field.DoMove(); panel.SetActive(false); });
         field.rotator = rotator;
 
         field.textPanel = UI("TextPanel", UI("Info", canvas, 512, 600).transform, 0, 0, typeof(TextPanel)).GetComponent<TextPanel>();

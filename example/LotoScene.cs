@@ -10,7 +10,8 @@ public static partial class Scenes
         LotoManager loto = new GameObject("LotoManager", typeof(LotoManager)).GetComponent<LotoManager>();
         loto.themeNames = new[] { "Loto/Animals", "Loto/Toys" };
         foreach (string theme in loto.themeNames)
-            for (int i = 0; i < 16; i++) Engine.AddResource(theme, Art(theme.Substring(5).ToLower() + i));
+            if (Resources.LoadAll<Sprite>(theme).Length == 0)
+                for (int i = 0; i < 16; i++) Engine.AddResource(theme, Art(theme.Substring(5).ToLower() + i));
         loto.cardBack = Art("cardBack");
 
         GameObject stack = UI("Stack", canvas, 0, -300, typeof(Image), typeof(Button), typeof(LayoutElement), typeof(Card));

@@ -17,6 +17,7 @@ public static partial class Scenes
         painter.plane = Obj("Plane", null, 0, 0, typeof(MeshRenderer));
         GameObject[] ends = new[] { "Brush1", "Brush2", "BrushLine", "Eraser1", "Eraser2", "EraserLine" }
             .Select(n => Obj(n, null, 0, 0, typeof(MeshRenderer))).ToArray();
+        for (int i = 3; i < 6; i++) ends[i].transform.SetParent(ends[i - 3].transform, false);
         painter.painter1 = ends[0];
         painter.painter2 = ends[1];
         painter.painterConnector = ends[2];

@@ -96,14 +96,18 @@ public static partial class Scenes
         return panel;
     }
 
-    // The players' header and the win panel, the same in every game scene.
+    // The players' header and the win panel, the same in every game scene, placed on the screen
+    // through the canvas's camera where it has one.
     static WinPanelUI Common(Transform canvas)
     {
-        AvatarsManager header = UI("Header", canvas, 512, 740, typeof(AvatarsManager)).GetComponent<AvatarsManager>();
+        Camera camera = canvas.GetComponent<Canvas>().worldCamera;
+        Vector2 top = new Vector2(512, 740), middle = new Vector2(512, 384);
+        if (camera) (top, middle) = (camera.ScreenToWorldPoint(top), camera.ScreenToWorldPoint(middle));
+        AvatarsManager header = UI("Header", canvas, top.x, top.y, typeof(AvatarsManager)).GetComponent<AvatarsManager>();
         header.avatarImage = new[] { Picture("Avatar0", header.transform, -450, 0, null), Picture("Avatar1", header.transform, 450, 0, null) };
         header.playerNames = new[] { Label("Name0", header.transform, -350, 0, ""), Label("Name1", header.transform, 350, 0, "") };
 
-        GameObject panel = UI("WinPanel", canvas, 512, 384, typeof(Image), typeof(WinPanelUI));
+        GameObject panel = UI("WinPanel", canvas, middle.x, middle.y, typeof(Image), typeof(WinPanelUI));
         WinPanelUI win = panel.GetComponent<WinPanelUI>();
         win.avatar = new[] { Picture("Avatar0", panel.transform, -100, 0, null), Picture("Avatar1", panel.transform, 100, 0, null) };
         win.avatar[1].gameObject.SetActive(false);

@@ -177,9 +177,9 @@ public class Painter : MonoBehaviour
     }
 
     public void DockBrush(){
-        painter1.layer = hideLayer;
-        painter2.layer = hideLayer;
-        painterConnector.layer = hideLayer;
+        painter1.layer = eraser1.layer = hideLayer;
+        painter2.layer = eraser2.layer = hideLayer;
+        painterConnector.layer = eraserConnector.layer = hideLayer;
         _lastHit = false;
     }
 

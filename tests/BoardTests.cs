@@ -17,7 +17,7 @@ public class BoardTests : Play
     {
         Run("tap RotatorPanel/Frame/Rotator", "wait 1.1");
         string colour = Regex.Match(Show("RotatorPanel/Cell"), "image=(\\w+)").Groups[1].Value;
-        Run("tap RotatorPanel/Move");
+        Run("tap RotatorPanel/Cell/Move");
         for (int i = 0; i < 200 && Commands.Find("Info/TextPanel") == null && Commands.Find("WinPanel") == null; i++) Run("wait 0.1");
         return colour;
     }
@@ -30,8 +30,8 @@ public class BoardTests : Play
         Assert.Equal(19, Count(scene, "Connector(Clone)"));
         Assert.Equal(18, Regex.Matches(scene, @"Cell\(Clone\) .* sprite=(red|yellow|green)").Count);
         Assert.Equal(Count(scene, "sprite=yellow"), Count(scene, "Number (") - Count(scene, "sprite=number1"));
-        Assert.Contains("sprite=avatar0", Show("Token0"));
-        Assert.Contains("sprite=avatar1", Show("Token1"));
+        Assert.Contains("Token0 (-350, -250) scale=(100, 100) sprite=avatar0", Show("Token0"));
+        Assert.Contains("Token1 (-370, -250) scale=(100, 100) sprite=avatar1", Show("Token1"));
         Assert.Contains("\"Зайка\"", Show("RotatorPanel/Name"));
         Assert.Contains("image=avatar0", Show("RotatorPanel/Avatar"));
     }
@@ -58,6 +58,7 @@ public class BoardTests : Play
         Run("wait 3");
         Assert.Equal(target.number + (id == 0 ? -1 : id == 2 ? 1 : 0), GlobalManager.instance.players[0].waypoint.number);
         Assert.Contains("\"Мишка\"", Show("RotatorPanel/Name"));
+        Assert.Null(Commands.Find("RotatorPanel/Cell/Move"));
     }
 
     [Fact]

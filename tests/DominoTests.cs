@@ -39,6 +39,7 @@ public class DominoTests : Play
         Assert.Equal(14, dc.homeDominoes.Count);
         Assert.Contains("alpha=0.5", Show("Panel1"));
         Assert.DoesNotContain("alpha", Show("Panel0"));
+        Assert.Contains("Header (0, 356)", Show("Header"));
         Assert.Matches(@"Right \(.*image=classic\d", Run("show Panel0"));
     }
 

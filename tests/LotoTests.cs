@@ -13,17 +13,21 @@ public class LotoTests : Play
     static string Holder(string card) => new[] { "Panel0", "Panel1" }.FirstOrDefault(p =>
         Regex.IsMatch(Run("show " + p), $@"^  #\d+ {card} \([^)]*\) angle=-?90\n    #0 Front", RegexOptions.Multiline));
 
-    [Fact]
-    public void ThemeDealsSixOpenCardsToEachPanel()
+    // Six different open cards on each panel.
+    static void AssertDealt()
     {
         Run("wait 0.5");
         foreach (string panel in new[] { "Panel0", "Panel1" })
         {
             string cards = Run("show " + panel);
-            Assert.Equal(6, Regex.Matches(cards, @"^    #0 Front .*image=animals\d+$", RegexOptions.Multiline).Count);
+            var fronts = Regex.Matches(cards, @"^    #0 Front .*image=(animals\d+)$", RegexOptions.Multiline);
+            Assert.Equal(6, fronts.Select(m => m.Groups[1].Value).Distinct().Count());
             Assert.Equal(0, Count(cards, "Back"));
         }
     }
+
+    [Fact]
+    public void ThemeDealsSixOpenCardsToEachPanel() => AssertDealt();
 
     [Fact]
     public void CardStaysThreeSecondsInTheMiddleThenTheNextComes()
@@ -68,8 +72,10 @@ public class LotoTests : Play
             Run(panel == null ? "wait 0.5" : $"tap {panel}/{card}", "wait 0.5");
         }
         Assert.Matches("\"(Зайка|Мишка)\"", Show("WinPanel/Winner"));
+        Assert.Contains("WinPanel (0, 0)", Show("WinPanel"));
         Run("tap WinPanel/Home", "wait 0.1");
         Assert.Null(Commands.Find("WinPanel"));
-        Assert.NotNull(Commands.Find("Theme/Theme0"));
+        Run("tap Theme/Theme0");
+        AssertDealt();
     }
 }

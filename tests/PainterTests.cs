@@ -23,9 +23,11 @@ public class PainterTests : Play
         Run("tap Pencils/Pencil2");
         Assert.Contains("scale=(1.2, 1.2)", Show("Pencils/Pencil2"));
         Assert.DoesNotContain("scale", Show("Pencils/Pencil1"));
-        Run("tap Pencils/Pencil0");
+        Run("tap Pencils/Pencil0", "touch 0 began 600 500 DrawingArea");
         Assert.Contains("renderer(off)", Show("Brush1"));
-        Assert.DoesNotContain("(off)", Show("Eraser1"));
+        Assert.Contains("Eraser1 (57.3, 75.5) scale=(5, 5) layer=20 renderer", Run("show Brush1"));
+        Run("touch 0 ended 600 500 DrawingArea", "drag DrawingArea 600 500");
+        Assert.Contains("EraserLine (51.6, 68) scale=(5, 0.3) angle=142.8 layer=21 renderer", Run("show BrushLine"));
         Assert.NotNull(Commands.Find("Sizes/Size3/Mark"));
         Run("tap Pencils/Pencil3");
         Assert.Contains("renderer(off)", Show("Eraser1"));
