@@ -76,7 +76,8 @@ namespace UnityEngine
             World.Execute<IPointerClickHandler>(g, h => h.OnPointerClick(data));
         }
 
-        // Press on g, drag to the target object (or to point), release over it.
+        // Press on g, drag to the target object (or to point), release over it; only a target object
+        // gets the drop, and only when something took the drag.
         public static void Drag(GameObject g, Func<GameObject> target, Vector2 point)
         {
             if (World.Blocked(g)) { Debug.Log("no pointer events: " + g.name); return; }
@@ -96,7 +97,7 @@ namespace UnityEngine
             if (over && over != g && !over.transform.IsChildOf(g.transform))
                 World.Execute<IPointerExitHandler>(g, h => h.OnPointerExit(data));
             World.Execute<IPointerUpHandler>(g, h => h.OnPointerUp(data));
-            if (over && !World.Blocked(over)) World.Execute<IDropHandler>(over, h => h.OnDrop(data));
+            if (dragged && over && !World.Blocked(over)) World.Execute<IDropHandler>(over, h => h.OnDrop(data));
             World.Execute<IEndDragHandler>(dragged, h => h.OnEndDrag(data), false);
         }
 

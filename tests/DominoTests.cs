@@ -46,8 +46,9 @@ public class DominoTests : Play
     [Fact]
     public void MatchingDominoJoinsTheChainAndPassesTheTurn()
     {
-        Run("drag Panel1/#0 Table");
+        Assert.DoesNotContain("Exception", Run("drag Panel0/#0 512 384", "drag Panel1/#1 Table/Shadow28"));
         Assert.Equal(7, Count(Run("show Panel1"), "Domino(Clone)"));
+        Assert.Equal(0, Count(Run("show Table"), "Domino(Clone)"));
         Assert.True(Move());
         Assert.Equal(1, Count(Run("show Table"), "Domino(Clone)"));
         Assert.Equal(6, Count(Run("show Panel0"), "Domino(Clone)"));
