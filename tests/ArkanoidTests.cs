@@ -126,6 +126,13 @@ public class ArkanoidTests : Play
         Run("touch 0 ended 62 484", "wait 0.5");
         Assert.False(Ball.isKinematic);
         Assert.True(Ball.velocity.x > 0);
+        Ball.transform.position = new Vector3(-446, -20, 0);
+        Ball.velocity = new Vector2(0, 600);
+        Run("wait 0.1");
+        Assert.Contains("shar (-446, 20) sprite=ball velocity=(0, 0) kinematic", Show("shar"));
+        Run("touch 0 began 62 484", "touch 0 moved 62 384", "touch 0 ended 62 384", "wait 0.5");
+        Assert.False(Ball.isKinematic);
+        Assert.True(Ball.velocity.x > 0);
     }
 
     [Fact]
