@@ -161,6 +161,7 @@ public static partial class Scenes
         Press("RateUs", menu.transform, 970, 620, () => parents.OpenRateUs("http://localhost/rate"));
         Press("Banner", menu.transform, 512, 40, () => parents.OpenMarketing("http://localhost/banner"));
         new GameObject("ResetPrefs", typeof(ResetPrefs));
+        new GameObject("FaceBookController", typeof(FaceBookController));
 
         GameObject calc = UI("Calculator", null, 0, 0, typeof(Canvas), typeof(CodDostupa));
         CodDostupa cod = calc.GetComponent<CodDostupa>();

@@ -1,9 +1,11 @@
+using Facebook.Unity;
 using UnityEngine;
 
 public class FaceBookController : MonoBehaviour
 {
-
-
-
-   
+    void Awake()
+    {
+        if (!FB.IsInitialized)
+            FB.Init();
+    }
 }

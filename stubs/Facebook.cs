@@ -1,5 +1,5 @@
-// Stand-in for the Facebook SDK (Facebook.Unity, Facebook.MiniJSON). Nothing in the project
-// initialises it, so IsInitialized stays false unless a test sets it.
+// Stand-in for the Facebook SDK (Facebook.Unity, Facebook.MiniJSON). FB.Init marks it initialised
+// at once; app events are printed.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,7 +8,9 @@ namespace Facebook.Unity
 {
     public static class FB
     {
-        public static bool IsInitialized { get; set; }
+        public static bool IsInitialized { get; internal set; }
+
+        public static void Init() => IsInitialized = true;
 
         public static void LogAppEvent(string logEvent, float? valueToSum = null, Dictionary<string, object> parameters = null) =>
             Console.WriteLine($"FB: {logEvent} {{{string.Join(", ", (parameters ?? new Dictionary<string, object>()).Select(p => p.Key + "=" + p.Value))}}}");

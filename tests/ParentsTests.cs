@@ -1,5 +1,4 @@
 using System.Text.RegularExpressions;
-using Facebook.Unity;
 using UnityEngine;
 using Xunit;
 
@@ -76,12 +75,11 @@ public class ParentsTests : Play
     }
 
     [Fact]
-    public void AnalyticsEventsGoToFacebookOnlyWhenInitialised()
+    public void AnalyticsEventsGoToUnityAndFacebook()
     {
-        string output = Quiet(() => GameAnalytics.LevelLoaded(2));
+        string output = Run("tap Menu/Field");
+        Assert.Contains("FB: level_name {level_name=level2}", output);
         Assert.Contains("Analytics: level_name {level_name=level2}", output);
-        Assert.DoesNotContain("FB:", output);
-        FB.IsInitialized = true;
         output = Quiet(() => { GameAnalytics.BannerClicked(); GameAnalytics.BannerActionFinished(); });
         Assert.Contains("FB: web_banner {web_banner=clicked}", output);
         Assert.Contains("Analytics: web_banner {web_banner=clicked}", output);
