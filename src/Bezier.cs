@@ -23,7 +23,7 @@ public class Bezier : MonoBehaviour
 	{
 		Gizmos.color = Color.green;
 
-		for (int i = 1; i < maxLineLength; i++) 
+		for (int i = 1; i <= maxLineLength; i++) 
 		{
 			float t = ((float)(i - 1) / maxLineLength);
 			float t1 = ((float)(i) / maxLineLength);

@@ -23,7 +23,7 @@ public class ControlImage : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 	{
 		if(toucheIds.Count==1)
 		{
-			Touch _t=Input.touches[toucheIds[0]];
+			Touch _t=TouchOf(toucheIds[0]);
 
 			if(_t.phase==TouchPhase.Moved)
 			{
@@ -33,9 +33,9 @@ public class ControlImage : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 
 		if(toucheIds.Count>=2)
 		{
-			if(Input.touches[toucheIds[0]].phase==TouchPhase.Moved || Input.touches[toucheIds[1]].phase==TouchPhase.Moved)
+			if(TouchOf(toucheIds[0]).phase==TouchPhase.Moved || TouchOf(toucheIds[1]).phase==TouchPhase.Moved)
 			{
-				Vector3 _v=Input.touches[toucheIds[0]].position-Input.touches[toucheIds[1]].position;
+				Vector3 _v=TouchOf(toucheIds[0]).position-TouchOf(toucheIds[1]).position;
 
 				float _dist=_v.magnitude;
 
@@ -64,7 +64,7 @@ public class ControlImage : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 		{
 			startScale=transform.localScale;
 
-			initRotation=Input.touches[toucheIds[0]].position-Input.touches[toucheIds[1]].position;
+			initRotation=TouchOf(toucheIds[0]).position-TouchOf(toucheIds[1]).position;
 
 			dist=initRotation.magnitude;
 
@@ -80,5 +80,11 @@ public class ControlImage : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 			
 			print(toucheIds.Count);
 		}
+	}
+
+	// A finger's touch by its id, which is not its index in Input.touches; none (as for the mouse) gives a touch that has not moved.
+	Touch TouchOf(int fingerId)
+	{
+		return System.Array.Find(Input.touches, t => t.fingerId == fingerId);
 	}
 }

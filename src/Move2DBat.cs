@@ -12,8 +12,8 @@ public class Move2DBat : MonoBehaviour {
 
     public Collider2D hit;
     /// <summary>
-    /// Per-finger slots indexed by fingerId, five at most: hits holds the dragged paddle and
-    /// oldY_touch the finger's last world y.
+    /// Per-finger slots indexed by fingerId, five at most (a finger with a higher id drags
+    /// nothing): hits holds the dragged paddle and oldY_touch the finger's last world y.
     /// </summary>
     public Transform[] hits;
     float oldX, oldY;
@@ -37,6 +37,7 @@ public class Move2DBat : MonoBehaviour {
         {
             foreach (Touch touch in Input.touches)
             {
+                if (touch.fingerId >= hits.Length) continue;
                 if (touch.phase == TouchPhase.Began)
                 {
                     hit= Physics2D.OverlapCircle(Camera.main.ScreenToWorldPoint(touch.position),20,myMask.value);

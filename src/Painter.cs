@@ -4,6 +4,7 @@ using UnityEngine.UI;
 public class Painter : MonoBehaviour
 {
     RenderTexture _rt;
+    Texture _startTexture;
     Camera _rtCam;
     public int paintRadius = 30;
     public int paintLayer = 20;
@@ -66,7 +67,7 @@ public class Painter : MonoBehaviour
             RawImage current = myRawFriends[i];
             Texture text = test.GetComponent<Renderer>().material.mainTexture;
             ri_small[i].texture = text;
-            current.texture = text;
+            current.texture = _startTexture = text;
         }
 
         PickImage(imageId);
@@ -139,6 +140,7 @@ public class Painter : MonoBehaviour
         RenderTexture.active = _rt;
         copiedBoard.ReadPixels(new Rect(0,0,400,500),0,0);
         copiedBoard.Apply();
+        if (myRawFriends[_id].texture != _startTexture) Destroy(myRawFriends[_id].texture);
         myRawFriends[_id].texture = ri_small[_id].texture = copiedBoard;
         ri.texture = _rt;
         RenderTexture.active = null;

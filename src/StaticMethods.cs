@@ -14,7 +14,7 @@ public static class StaticMethods
     public static void Shuffle<T> (this IList<T> list)
     {
         for (int i = 0; i < list.Count; i++) {
-            int j = Random.Range (0, list.Count - 1);
+            int j = Random.Range (i, list.Count);
             T swapStorage = list [j];
             list [j] = list [i];
             list [i] = swapStorage;
@@ -59,7 +59,7 @@ public static class StaticMethods
             while(t > 0f)
             {
                 t-= Time.deltaTime*rate;
-                thisTransform.localScale = Vector3.Lerp(startScale,endScale,t);
+                thisTransform.localScale = Vector3.Lerp(endScale,startScale,t);
                 yield return null;
             }
         }
@@ -87,7 +87,7 @@ public static class StaticMethods
             while(t > 0f)
             {
                 t-= Time.deltaTime*rate;
-                thisSprite.color = Color.Lerp(startColor,endColor,t);
+                thisSprite.color = Color.Lerp(endColor,startColor,t);
                 yield return null;
             }   
         }

@@ -41,6 +41,7 @@ public class ArkanoidTests : Play
         Assert.Contains("Paddle1 (450, 230)", Show("Paddle1"));
         Run("touch 1 began 500 384", "touch 1 moved 500 484");
         Assert.Contains("Paddle0 (-450, 0)", Show("Paddle0"));
+        Assert.DoesNotContain("Exception", Run("touch 5 began 62 384", "touch 5 moved 62 484"));
     }
 
     [Fact]

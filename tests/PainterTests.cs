@@ -1,4 +1,6 @@
 using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class PainterTests : Play
@@ -57,6 +59,10 @@ public class PainterTests : Play
         Run("tap Save");
         Assert.StartsWith("Texture2D#", Texture("Thumb1"));
         Assert.Equal(Texture("Thumb1"), Texture("Sticker1"));
+        Texture saved = GameObject.Find("Sticker1").GetComponent<RawImage>().texture;
+        Run("tap Save", "wait 0.1");
+        Assert.False(saved);
+        Assert.True(GameObject.Find("Sticker2").GetComponent<RawImage>().texture);
     }
 
     [Fact]
@@ -68,5 +74,7 @@ public class PainterTests : Play
         Assert.Contains("(350, 620) scale=(3.2, 3.2) angle=49.9", Show("Sticker0"));
         Run("touch 1 ended 500 700 Sticker0", "touch 0 moved 360 620");
         Assert.Contains("Sticker0 (360, 620)", Show("Sticker0"));
+        Run("touch 1 began 400 600 Sticker0", "touch 0 ended 360 620 Sticker0", "touch 1 moved 410 600");
+        Assert.Contains("Sticker0 (370, 620)", Show("Sticker0"));
     }
 }
