@@ -30,11 +30,11 @@ public class Cell : MonoBehaviour {
 
 		colorId=_newColourId;
 
-		foreach(var neighbou in neighbourCells)
+		foreach(var neighbour in neighbourCells)
 		{
-			if(neighbou.colorId==colorId && !neighbou.isPolluted)
+			if(neighbour.colorId==colorId && !neighbour.isPolluted)
 			{
-				neighbou.Pollute(_newColourId);
+				neighbour.Pollute(_newColourId);
 			}
 		}
 	}

@@ -148,14 +148,14 @@ public class DominoController : MonoBehaviour {
 
 		if(playerId==0)
 		{
-			foreach(var _itemPl1 in player0Dominoes)
+			foreach(var _itemPl0 in player0Dominoes)
 			{
-            	_itemPl1.GetComponent<MoveDomino>().enabled=true;     
+            	_itemPl0.GetComponent<MoveDomino>().enabled=true;     
 			}
 
-			foreach(var _itemPl0 in player1Dominoes)
+			foreach(var _itemPl1 in player1Dominoes)
 			{
-            	_itemPl0.GetComponent<MoveDomino>().enabled=false;     
+            	_itemPl1.GetComponent<MoveDomino>().enabled=false;     
 			}
 		}
 		else

@@ -172,13 +172,13 @@ public class LotoManager : MonoBehaviour
 			isShown = false;
 			cardImages.RemoveAt (currentImage);
 			cardName = string.Empty;
-			Transform carrrd = EventSystem.current.currentSelectedGameObject.transform;
-			carrrd.GetComponent<Button> ().interactable = false;
-			carrrd.parent.GetComponent<PlayerCardsPanel> ().openedCards++;
-			card.transform.SetParent (carrrd.transform.parent, true);
+			Transform takenCard = EventSystem.current.currentSelectedGameObject.transform;
+			takenCard.GetComponent<Button> ().interactable = false;
+			takenCard.parent.GetComponent<PlayerCardsPanel> ().openedCards++;
+			card.transform.SetParent (takenCard.transform.parent, true);
 			card.GetComponent<LayoutElement> ().ignoreLayout = true;
 			card.GetComponent<Card> ().Turn ();
-			StartCoroutine (MoveHome (card.transform.position, carrrd, 0.5f));
+			StartCoroutine (MoveHome (card.transform.position, takenCard, 0.5f));
 		}  
 		else
 		{

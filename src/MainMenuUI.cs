@@ -44,13 +44,13 @@ public class MainMenuUI : MonoBehaviour
 
         gameButtons[_gameId].interactable = false;
 
-        StartCoroutine(GoToMIddle(gameButtons[_gameId].transform));
+        StartCoroutine(GoToMiddle(gameButtons[_gameId].transform));
 
         gameName.text = gameNames[_gameId];
         gameDescription.text = gameDescriptions[_gameId];
     }
 
-    IEnumerator GoToMIddle(Transform _butt)
+    IEnumerator GoToMiddle(Transform _butt)
     {
         isSelecting = true;
         currentPos = _butt.position;

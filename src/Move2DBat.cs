@@ -55,9 +55,9 @@ public class Move2DBat : MonoBehaviour {
                 {
 					if(hits[touch.fingerId]!=null){
 						// Lifting the finger lets go of a ball held by the active glued variant.
-						foreach (Transform hh in hits[touch.fingerId].transform) {
-							if (hh.gameObject.activeSelf && hh.GetComponent<Glue> ())
-								hh.GetComponent<Glue> ().ReleaseBall ();
+						foreach (Transform child in hits[touch.fingerId].transform) {
+							if (child.gameObject.activeSelf && child.GetComponent<Glue> ())
+								child.GetComponent<Glue> ().ReleaseBall ();
 						}
 					}
                     hits[touch.fingerId] = null;

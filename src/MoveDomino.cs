@@ -29,7 +29,7 @@ public class MoveDomino : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
 
     public bool isCaught = false;
     
-    private float scaleKoeff = 1.3f;
+    private float scaleFactor = 1.3f;
 
     void Awake()
     {
@@ -125,7 +125,7 @@ public class MoveDomino : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
         isHome = true;
         
         transform.SetParent(dc.playPanel.transform,true);
-        transform.localScale = initScale * scaleKoeff;
+        transform.localScale = initScale * scaleFactor;
         GetComponent<CanvasGroup>().blocksRaycasts = false;
     }
 

@@ -35,7 +35,7 @@ public class Painter : MonoBehaviour
     public GameObject brushSizePanel;
     public int[] brushSizes;
 
-    bool isEaraser;
+    bool isEraser;
 
     void Start()
     {
@@ -65,9 +65,9 @@ public class Painter : MonoBehaviour
         for (int i = 0; i < myRawFriends.Length; ++i)
         {
             RawImage current = myRawFriends[i];
-            Texture text = test.GetComponent<Renderer>().material.mainTexture;
-            ri_small[i].texture = text;
-            current.texture = _startTexture = text;
+            Texture texture = test.GetComponent<Renderer>().material.mainTexture;
+            ri_small[i].texture = texture;
+            current.texture = _startTexture = texture;
         }
 
         PickImage(imageId);
@@ -107,16 +107,16 @@ public class Painter : MonoBehaviour
 
     public void SetColor(int _color){
         if(_color == 0){
-            isEaraser = true;
+            isEraser = true;
             SetEraser(true);
             AudioManager.PlayOnce(AudioManager.instance.eraseSound);
         }else{
             AudioManager.PlayOnce(AudioManager.instance.pressSound);
             SetEraser(false);
             paintColor = palleteColors[_color];
-            if(isEaraser){
+            if(isEraser){
                 SetBrushSize(2);
-                isEaraser = false;
+                isEraser = false;
             }
         }
         foreach(Transform child in brushSizePanel.transform){
@@ -171,10 +171,9 @@ public class Painter : MonoBehaviour
         {
             test.gameObject.GetComponent<Renderer>().enabled = false;
         }
-        Texture text = _rt;
-        plane.GetComponent<Renderer>().material.mainTexture = text;
-        ri.texture = text;
-        ri_small[imageId].texture = text;
+        plane.GetComponent<Renderer>().material.mainTexture = _rt;
+        ri.texture = _rt;
+        ri_small[imageId].texture = _rt;
 
     }
 
@@ -203,8 +202,8 @@ public class Painter : MonoBehaviour
         {
             painter2.transform.position = new Vector3(_lastMousePos.x, _lastMousePos.z, 0);
 
-            Vector3 vecterBetween = (_lastMousePos + current) / 2;
-            painterConnector.transform.position = new Vector3(vecterBetween.x, vecterBetween.z, 0);
+            Vector3 vectorBetween = (_lastMousePos + current) / 2;
+            painterConnector.transform.position = new Vector3(vectorBetween.x, vectorBetween.z, 0);
             Vector3 dir = painter2.transform.position - painter1.transform.position;
             painterConnector.transform.rotation = Quaternion.LookRotation(Vector3.forward, dir);
             painterConnector.transform.localScale = new Vector3(paintRadius/10f, dir.magnitude/64, paintRadius/10f);

@@ -23,15 +23,15 @@ public static class StaticMethods
 
 
 
-    public static int RandomBeside(int min, int max, int aware)
+    public static int RandomBeside(int min, int max, int excluded)
     {
-        int lol = aware;
+        int number = excluded;
 
-        while(lol == aware)
+        while(number == excluded)
         {
-            lol = Random.Range(min,max);
+            number = Random.Range(min,max);
         }
-        return lol;
+        return number;
     }
 
     public static IEnumerator FadeToy(Transform thisTransform, float seconds, bool dirFade)

@@ -98,7 +98,7 @@ public class VirusController : MonoBehaviour
 		{
 			_colorBucket.GetComponent<UnityEngine.UI.Button> ().enabled = false;
 		}
-		PlayerPolute (_colorId);
+		PlayerPollute (_colorId);
 
 		foreach (Cell _cell in cellsPolluted [playerId])
 		{
@@ -154,7 +154,7 @@ public class VirusController : MonoBehaviour
 			}
 		}
 	}
-	public void PlayerPolute(int colourId)
+	public void PlayerPollute(int colourId)
 	{
 		tempPolluted = new List<Cell> ();
 		foreach (Cell c in cellsPolluted[playerId])
