@@ -114,8 +114,6 @@ public class CodDostupa : MonoBehaviour {
 				Application.OpenURL(Camera.main.GetComponent<ParentsSettings>().marketingurl);
 				Dictionary<string, object> iapParameters = new Dictionary<string, object>();
 				iapParameters.Add("Marketing_clicked", "Link_opened");
-				Dictionary<string, string> iapParameFlurry = new Dictionary<string, string>();
-				iapParameFlurry.Add("Marketing_clicked", "Link_opened");
 
                 Analytics.CustomEvent("Marketing_element", iapParameters);
                 HideCanvas();
@@ -126,8 +124,6 @@ public class CodDostupa : MonoBehaviour {
 				Application.OpenURL(Camera.main.GetComponent<ParentsSettings>().marketingurl);
 				Dictionary<string, object> iapParameters = new Dictionary<string, object>();
 				iapParameters.Add("RateUs_clicked", "Rate_opened");
-				Dictionary<string, string> iapParameFlurry = new Dictionary<string, string>();
-				iapParameFlurry.Add("RateUs_clicked", "Rate_opened");
                 PlayerPrefs.SetInt("rateClicked", 1);
                 Analytics.CustomEvent("Rate_Us", iapParameters);
                 HideCanvas();

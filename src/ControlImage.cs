@@ -14,8 +14,6 @@ public class ControlImage : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 	void Start () 
 	{
 		toucheIds=new List<int>();
-
-		toucheIds.Clear();
 	}
 	
 	// Update is called once per frame

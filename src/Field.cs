@@ -31,8 +31,6 @@ public class Field : MonoBehaviour
 			
 		textPanel.gameObject.SetActive (false);
 		wayPoints = new List<WayPoint> ();
-
-		wayPoints.Clear ();
 		int _number = 0;
 		foreach (Vector3 _pos in pl.linePoints) 
 		{
@@ -72,7 +70,7 @@ public class Field : MonoBehaviour
 			wayPoints [i].nextPoint = wayPoints[i+1];
 
 			Vector3 _dir = wayPoints[i + 1].place - wayPoints[i].place;
-			GameObject _obj = Instantiate (connector, (wayPoints [i].place + wayPoints [i + 1].place) / 2, Quaternion.LookRotation (Vector3.forward, _dir)) as GameObject;
+			Instantiate (connector, (wayPoints [i].place + wayPoints [i + 1].place) / 2, Quaternion.LookRotation (Vector3.forward, _dir));
 
 		}
 
@@ -117,7 +115,6 @@ public class Field : MonoBehaviour
 	private IEnumerator StepBack()
 	{
 		int waypointNumber = currentPlayer.waypoint.number;
-		Vector3 targetDir = default(Vector3);
 		if(waypointNumber <= 0)
 		{
 			SetNextMove ();
@@ -295,7 +292,7 @@ public class Field : MonoBehaviour
 
 	private void GenerateCell(WayPoint _wp)
 	{
-		GameObject _obj = Instantiate (cellPrefab, _wp.place, cellPrefab.transform.rotation) as GameObject;
+		GameObject _obj = Instantiate (cellPrefab, _wp.place, cellPrefab.transform.rotation);
 		if (_wp.steps != 0) 
 		{
 			_obj.GetComponent<MyNumber>().myNumber.sprite = numbers [Mathf.Abs(_wp.steps)];
@@ -318,7 +315,7 @@ public class Field : MonoBehaviour
 			_obj.GetComponent<SpriteRenderer> ().sprite = colorSprites [2];
 			_obj.GetComponent<MyNumber>().myNumber.color = cellColors [2];
 		}
-		_obj.GetComponent<MyNumber>().myNumber.gameObject.transform.rotation = Quaternion.identity;
+		_obj.GetComponent<MyNumber>().myNumber.transform.rotation = Quaternion.identity;
 	}
 	private void Start()
 	{

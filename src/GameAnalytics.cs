@@ -1,7 +1,7 @@
 /*
  * Static helpers that each log one single-parameter event to Unity Analytics. Once the Facebook
  * SDK is initialized, the same event also goes to Facebook app events, and both services receive
- * the object-valued dictionary.
+ * the same parameter dictionary.
  */
 using UnityEngine;
 using System.Collections.Generic;
@@ -13,9 +13,6 @@ public class GameAnalytics : MonoBehaviour {
 	/// Example: LevelLoaded(3) sends level_name = "level3".
 	/// </summary>
 	public static void LevelLoaded(int _number){
-		Dictionary<string, string> iapParame = new Dictionary<string, string>();
-		iapParame.Add("level_name", "level"+_number.ToString());
-
 		Dictionary<string, object> iapParameters = new Dictionary<string, object>();
 		iapParameters.Add("level_name", "level"+_number.ToString());
 		// When the SDK is not initialized, only Unity Analytics gets the event.
@@ -31,9 +28,6 @@ public class GameAnalytics : MonoBehaviour {
 	/// its value, clicked or visited.
 	/// </summary>
 	public static void BannerClicked(){
-		Dictionary<string, string> iapParame = new Dictionary<string, string>();
-		iapParame.Add("web_banner", "clicked");
-
 		Dictionary<string, object> iapParameters = new Dictionary<string, object>();
 		iapParameters.Add("web_banner", "clicked");
 		if (FB.IsInitialized) {
@@ -44,9 +38,6 @@ public class GameAnalytics : MonoBehaviour {
 	}
 
 	public static void BannerActionFinished(){
-		Dictionary<string, string> iapParame = new Dictionary<string, string>();
-		iapParame.Add("web_banner", "visited");
-
 		Dictionary<string, object> iapParameters = new Dictionary<string, object>();
 		iapParameters.Add("web_banner", "visited");
 		if (FB.IsInitialized) {

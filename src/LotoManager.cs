@@ -60,7 +60,7 @@ public class LotoManager : MonoBehaviour
 		{
 			for (int j = 0; j < 6; j++) 
 			{
-				GameObject newCard = Instantiate (cardsStack) as GameObject;
+				GameObject newCard = Instantiate (cardsStack);
 				newCard.transform.SetParent (cardPanels [i].transform, false);
 				newCard.transform.Rotate (Vector3.forward, -90 * (i == 0 ? 1 : -1));
 
@@ -104,7 +104,7 @@ public class LotoManager : MonoBehaviour
 
 		if (card == null)
 		{
-			card = Instantiate (cardsStack, cardsStack.transform.position, cardsStack.transform.rotation) as GameObject;
+			card = Instantiate (cardsStack, cardsStack.transform.position, cardsStack.transform.rotation);
 			card.transform.SetParent (cardsStack.transform.parent, true);
 		}       
         if (currentImage >= cardImages.Count)

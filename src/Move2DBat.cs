@@ -46,7 +46,7 @@ public class Move2DBat : MonoBehaviour {
                     {
                         // The parent is stored so the whole paddle moves, carrying all of its
                         // variant children.
-                        hits[touch.fingerId]= hit.transform.parent.transform;
+                        hits[touch.fingerId]= hit.transform.parent;
                         oldY_touch[touch.fingerId] = Camera.main.ScreenPointToRay(touch.position).origin.y;
                     }                   
                 }

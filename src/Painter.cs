@@ -160,16 +160,16 @@ public class Painter : MonoBehaviour
         _rtCam.Render();
         _rtCam.nearClipPlane = 0;
         _rtCam.farClipPlane = 600;
-        test.gameObject.GetComponent<Renderer>().enabled = true;
-        test.gameObject.GetComponent<Renderer>().material.mainTexture = myRawFriends[imageId].texture;
+        test.GetComponent<Renderer>().enabled = true;
+        test.GetComponent<Renderer>().material.mainTexture = myRawFriends[imageId].texture;
         RenderTexture.active = null;
         _rt.Release();
         _rtCam.targetTexture = _rt;
         RenderTexture.active = _rt;
         _rtCam.Render();
-        if (test.gameObject.GetComponent<Renderer>().enabled)
+        if (test.GetComponent<Renderer>().enabled)
         {
-            test.gameObject.GetComponent<Renderer>().enabled = false;
+            test.GetComponent<Renderer>().enabled = false;
         }
         plane.GetComponent<Renderer>().material.mainTexture = _rt;
         ri.texture = _rt;
@@ -186,9 +186,7 @@ public class Painter : MonoBehaviour
 
     public void UpdateImage(Vector3 _pos)
     {
-        Vector3 pos = _pos;
-        Vector3 current = _lastMousePos;
-        current = Camera.main.ScreenToWorldPoint(pos);
+        Vector3 current = Camera.main.ScreenToWorldPoint(_pos);
         painter1.transform.localScale = new Vector3(paintRadius/10f, paintRadius/10f, paintRadius/10f);
         painter2.transform.localScale = new Vector3(paintRadius/10f, paintRadius/10f, paintRadius/10f);
         painter1.transform.position = new Vector3(current.x, current.z, 0);

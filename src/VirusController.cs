@@ -159,7 +159,7 @@ public class VirusController : MonoBehaviour
 		tempPolluted = new List<Cell> ();
 		foreach (Cell c in cellsPolluted[playerId])
 		{
-			foreach (Cell _nCell in c.GetComponent<Cell>().neighbourCells) 
+			foreach (Cell _nCell in c.neighbourCells) 
 			{
 				if (_nCell.colorId == colourId && !_nCell.isPolluted) 
 				{
@@ -198,7 +198,7 @@ public class VirusController : MonoBehaviour
 	public void SetNextMove()
 	{
 		playerPanel[playerId].GetComponent<CanvasGroup> ().alpha = 0.5f;
-		playerId = (playerId + 1) % 2;;
+		playerId = (playerId + 1) % 2;
 
 		foreach (Transform _colorBucket in playerPanel[playerId].transform)
 		{
