@@ -112,7 +112,7 @@ public class ArkanoidController : MonoBehaviour {
                 // collector keeps the normal one.
                 shortBat[(_playerId+1)%2].SetActive(true);
                 bat[_playerId].SetActive(true);
-                bonusSlider.maxValue = _timer = 5f;
+                bonusSlider.maxValue = _timer = bonusTime;
                 break;
 
             case BonusType.GluedBat:
@@ -134,7 +134,7 @@ public class ArkanoidController : MonoBehaviour {
 
         // Only the countdown starts here; the paddles are left as they are.
         case BonusType.SpeedBall:
-                 bonusSlider.maxValue = _timer = 5f;
+                 bonusSlider.maxValue = _timer = bonusTime;
                 break;
 
         case BonusType.TripleBall:
