@@ -112,20 +112,20 @@ public class CodDostupa : MonoBehaviour {
         if(Camera.main.GetComponent<ParentsSettings>().marketingurl!=string.Empty){
             if(Camera.main.GetComponent <ParentsSettings>().urlState == ParentsSettings.UrlState.Marketing){
 				Application.OpenURL(Camera.main.GetComponent<ParentsSettings>().marketingurl);
-				Dictionary<string, object> iapParameters = new Dictionary<string, object>();
-				iapParameters.Add("Marketing_clicked", "Link_opened");
+				Dictionary<string, object> eventParameters = new Dictionary<string, object>();
+				eventParameters.Add("Marketing_clicked", "Link_opened");
 
-                Analytics.CustomEvent("Marketing_element", iapParameters);
+                Analytics.CustomEvent("Marketing_element", eventParameters);
                 HideCanvas();
                 yield return null;
             }
             else  if(Camera.main.GetComponent<ParentsSettings>().urlState == ParentsSettings.UrlState.RateUs)
             {
 				Application.OpenURL(Camera.main.GetComponent<ParentsSettings>().marketingurl);
-				Dictionary<string, object> iapParameters = new Dictionary<string, object>();
-				iapParameters.Add("RateUs_clicked", "Rate_opened");
+				Dictionary<string, object> eventParameters = new Dictionary<string, object>();
+				eventParameters.Add("RateUs_clicked", "Rate_opened");
                 PlayerPrefs.SetInt("rateClicked", 1);
-                Analytics.CustomEvent("Rate_Us", iapParameters);
+                Analytics.CustomEvent("Rate_Us", eventParameters);
                 HideCanvas();
                 yield return null;
             }

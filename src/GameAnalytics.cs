@@ -13,14 +13,14 @@ public class GameAnalytics : MonoBehaviour {
 	/// Example: LevelLoaded(3) sends level_name = "level3".
 	/// </summary>
 	public static void LevelLoaded(int _number){
-		Dictionary<string, object> iapParameters = new Dictionary<string, object>();
-		iapParameters.Add("level_name", "level"+_number.ToString());
+		Dictionary<string, object> eventParameters = new Dictionary<string, object>();
+		eventParameters.Add("level_name", "level"+_number.ToString());
 		// When the SDK is not initialized, only Unity Analytics gets the event.
 		if (FB.IsInitialized) {
-			FB.LogAppEvent ("level_name", parameters: iapParameters);
+			FB.LogAppEvent ("level_name", parameters: eventParameters);
 		}
 
-		Analytics.CustomEvent("level_name", iapParameters);
+		Analytics.CustomEvent("level_name", eventParameters);
 	}
 
 	/// <summary>
@@ -28,22 +28,22 @@ public class GameAnalytics : MonoBehaviour {
 	/// its value, clicked or visited.
 	/// </summary>
 	public static void BannerClicked(){
-		Dictionary<string, object> iapParameters = new Dictionary<string, object>();
-		iapParameters.Add("web_banner", "clicked");
+		Dictionary<string, object> eventParameters = new Dictionary<string, object>();
+		eventParameters.Add("web_banner", "clicked");
 		if (FB.IsInitialized) {
-			FB.LogAppEvent ("web_banner", parameters: iapParameters);
+			FB.LogAppEvent ("web_banner", parameters: eventParameters);
 		}
 
-		Analytics.CustomEvent("web_banner", iapParameters);
+		Analytics.CustomEvent("web_banner", eventParameters);
 	}
 
 	public static void BannerActionFinished(){
-		Dictionary<string, object> iapParameters = new Dictionary<string, object>();
-		iapParameters.Add("web_banner", "visited");
+		Dictionary<string, object> eventParameters = new Dictionary<string, object>();
+		eventParameters.Add("web_banner", "visited");
 		if (FB.IsInitialized) {
-			FB.LogAppEvent ("web_banner", parameters: iapParameters);
+			FB.LogAppEvent ("web_banner", parameters: eventParameters);
 		}
 
-		Analytics.CustomEvent("web_banner", iapParameters);
+		Analytics.CustomEvent("web_banner", eventParameters);
 	}
 }
