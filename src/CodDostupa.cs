@@ -40,38 +40,38 @@ public class CodDostupa : MonoBehaviour {
         // Each button passes its own GameObject name, so the eleven buttons must be named with a
         // digit, or -1 for erase.
         numberButtons[0].onClick.AddListener(() => { 
-            InsertNum((numberButtons[0].name));
+            InsertNum(numberButtons[0].name);
         });
         numberButtons[1].onClick.AddListener(() => { 
-            InsertNum ((numberButtons[1].name));
+            InsertNum(numberButtons[1].name);
         });
         numberButtons[2].onClick.AddListener(() => {
-            InsertNum((numberButtons[2].name));
+            InsertNum(numberButtons[2].name);
         });
         numberButtons[3].onClick.AddListener(() => {
-            InsertNum((numberButtons[3].name));
+            InsertNum(numberButtons[3].name);
         });
         numberButtons[4].onClick.AddListener(() => {
-            InsertNum((numberButtons[4].name));
+            InsertNum(numberButtons[4].name);
         });
         numberButtons[5].onClick.AddListener(() => {
-            InsertNum((numberButtons[5].name));
+            InsertNum(numberButtons[5].name);
         });
         numberButtons[6].onClick.AddListener(() => {
-            InsertNum((numberButtons[6].name));
+            InsertNum(numberButtons[6].name);
         });
         numberButtons[7].onClick.AddListener(() => { 
-             InsertNum((numberButtons[7].name));
+             InsertNum(numberButtons[7].name);
         });
         numberButtons[8].onClick.AddListener(() => {
-            InsertNum((numberButtons[8].name));
+            InsertNum(numberButtons[8].name);
         });
         numberButtons[9].onClick.AddListener(() =>{
-            InsertNum((numberButtons[9].name));
+            InsertNum(numberButtons[9].name);
 
         });
         numberButtons[10].onClick.AddListener(() =>{
-            InsertNum((numberButtons[10].name));
+            InsertNum(numberButtons[10].name);
         });
         bigPanel.onClick.AddListener(() => {
             HideCanvas();
@@ -160,7 +160,7 @@ public class CodDostupa : MonoBehaviour {
         {
             if (_targetID != -1)
             rightSide = rightSide[0].ToString()+_targetID.ToString();
-            else rightSide=("  ");
+            else rightSide="  ";
         }
         else
         if(_targetID == -1)
