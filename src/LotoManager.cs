@@ -175,7 +175,7 @@ public class LotoManager : MonoBehaviour
 			Transform takenCard = EventSystem.current.currentSelectedGameObject.transform;
 			takenCard.GetComponent<Button> ().interactable = false;
 			takenCard.parent.GetComponent<PlayerCardsPanel> ().openedCards++;
-			card.transform.SetParent (takenCard.transform.parent, true);
+			card.transform.SetParent (takenCard.parent, true);
 			card.GetComponent<LayoutElement> ().ignoreLayout = true;
 			card.GetComponent<Card> ().Turn ();
 			StartCoroutine (MoveHome (card.transform.position, takenCard, 0.5f));
